@@ -1,0 +1,513 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+#pragma warning disable 109
+/// <summary>
+/// Spawns enemies at random points on a timer. In adventure mode the spawn interval follows
+/// per-rank score thresholds; otherwise waves advance with the total score, alternating normal and
+/// huge waves and cycling through enemy mix tables.
+/// </summary>
+[Serializable]
+public class enemyPawner : MonoBehaviour
+{
+	public enemyPawner() {
+		isShowDebug = true;
+		switchCoolDown = true;
+		rNum = 0.1f;
+		rateDown = 0.1f;
+		waveScoreDif = 15;
+		difFactor = 25;
+		proNum = 1;
+	}
+	
+		public Transform[] pawnPoint;
+
+		public Transform[] enemyKind;
+
+		public int maxBlueEnemy;
+
+		public int targetScore;
+
+		private float pawnRate;
+
+		private float nextPawnTime;
+
+		private Transform currentPawnPoint;
+
+		private int totalRedEnemy;
+
+		private int onceNumber;
+
+		private int lastPawnNumber;
+
+		private int currentEnemyID;
+
+		private int lastEnemyID;
+
+		private bool isTowerActive;
+		private PlayerCollision playerCol;
+
+		private TowerLauncher towerLau;
+
+		private EZGUIControler GUIControler;
+
+		private bool isShowDebug;
+
+		private bool isCoolDown;
+
+		private bool switchCoolDown;
+
+		private float coolTimeStart;
+
+		private float rNum;
+
+		private float[] pawnFa;
+
+		private float[] pawnFactorA;
+
+		private float[] pawnFactorB;
+
+		private float[] pawnFactorC;
+
+		private float[] pawnFactorD;
+
+		private float[] pawnFactorE;
+
+		private float[] pawnFactorF;
+
+		private float[] pawnFactorG;
+
+		private float[] pawnFactorH;
+
+		private float[] pawnFactorI;
+
+		private float[] pro;
+
+		private float[] proA;
+
+		private float[] proB;
+
+		private float[] proC;
+
+		private float[] proD;
+
+		private float[] proE;
+
+		private float[] proF;
+
+		private float[] proG;
+
+		private float[] proH;
+
+		private float[] proI;
+
+		private float[] proX;
+
+		private float[] proO;
+
+		private float[] pawnRateThree;
+
+		private int rateNum;
+
+		public float rateDown;
+
+		private int waveScore;
+
+		private int waveScoreDif;
+
+		public int difFactor;
+
+		private int proNum;
+
+		private float[] bestRankTime;
+
+		private int[] rankBasicGold;
+			public virtual void Start()
+	{
+		nextPawnTime = 0;
+		pawnRate = 0.9f;
+		maxBlueEnemy = 24;
+		onceNumber = 3;
+		currentEnemyID = 0;
+		isTowerActive = false;
+		playerCol = (PlayerCollision) GameObject.FindWithTag("Player").GetComponent(typeof( PlayerCollision ));
+		towerLau = (TowerLauncher) GameObject.Find( "Towers" ).GetComponent( typeof( TowerLauncher ) );
+		GUIControler = (EZGUIControler) GameObject.Find( "/PanelController/EZguiController" ).GetComponent( typeof( EZGUIControler ) );
+		// Each pawnFactor row lists three spawn intervals in seconds followed by three score
+		// thresholds; for example A spawns every 3 s up to a score of 5, every 2 s up to 25, every
+		// 1 s up to 45, and then stops.
+		pawnFactorA = ((float[]) new UnityScript.Lang.Array( new object[] {3, 2, 1, 5, 25, 45} ).ToBuiltin( typeof( float ) ));
+		pawnFactorB = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1.5f, 0.8f, 10, 30, 50} ).ToBuiltin( typeof( float ) ));
+		pawnFactorC = ((float[]) new UnityScript.Lang.Array( new object[] {1.8f, 1.2f, 0.7f, 10, 50, 80} ).ToBuiltin( typeof( float ) ));
+		pawnFactorD = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1, 0.6f, 15, 50, 90} ).ToBuiltin( typeof( float ) ));
+		pawnFactorE = ((float[]) new UnityScript.Lang.Array( new object[] {1.8f, 1, 0.7f, 20, 60, 90} ).ToBuiltin( typeof( float ) ));
+		pawnFactorF = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 0.8f, 0.5f, 20, 80, 110} ).ToBuiltin( typeof( float ) ));
+		pawnFactorG = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1, 0.6f, 30, 80, 160} ).ToBuiltin( typeof( float ) ));
+		pawnFactorH = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 0.9f, 0.5f, 30, 120, 200} ).ToBuiltin( typeof( float ) ));
+		pawnFactorI = ((float[]) new UnityScript.Lang.Array( new object[] {1.0f, 0.6f, 0.4f, 50, 140, 300} ).ToBuiltin( typeof( float ) ));
+		// Each pro row gives the chance of each of the nine enemyKind entries; ChangeEnemyKind
+		// walks them as a running sum, so enemyKind needs at least nine entries.
+		proA = ((float[]) new UnityScript.Lang.Array( new object[] {0.8f, 0.0f, 0.0f, 0.2f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		proB = ((float[]) new UnityScript.Lang.Array( new object[] {0.7f, 0.2f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		proC = ((float[]) new UnityScript.Lang.Array( new object[] {0.6f, 0.2f, 0.1f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		proD = ((float[]) new UnityScript.Lang.Array( new object[] {0.7f, 0.2f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		proE = ((float[]) new UnityScript.Lang.Array( new object[] {0.5f, 0.3f, 0.1f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		proF = ((float[]) new UnityScript.Lang.Array( new object[] {0.55f, 0.2f, 0.05f, 0.15f, 0.0f, 0.0f, 0.0f, 0.0f, 0.05f} ).ToBuiltin( typeof( float ) ));
+		proG = ((float[]) new UnityScript.Lang.Array( new object[] {0.2f, 0.4f, 0.1f, 0.1f, 0.05f, 0.1f, 0.0f, 0.0f, 0.05f} ).ToBuiltin( typeof( float ) ));
+		proH = ((float[]) new UnityScript.Lang.Array( new object[] {0.3f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.02f, 0.0f, 0.08f} ).ToBuiltin( typeof( float ) ));
+		proI = ((float[]) new UnityScript.Lang.Array( new object[] {0.2f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.0f, 0.1f, 0.1f} ).ToBuiltin( typeof( float ) ));
+		proX = ((float[]) new UnityScript.Lang.Array( new object[] {0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.15f, 0.15f, 0.1f, 0.1f} ).ToBuiltin( typeof( float ) ));
+		proO = ((float[]) new UnityScript.Lang.Array( new object[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
+		pawnRateThree = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 1.0f, 0.6f} ).ToBuiltin( typeof( float ) ));
+		bestRankTime = ((float[]) new UnityScript.Lang.Array( new object[] {75, 70, 88, 90, 85, 95, 89, 85, 100} ).ToBuiltin( typeof( float ) ));
+		// MapSelect.currentRank is used as a 1-based index, so only ranks 1 to 9 are valid; any
+		// other value fails here before the switch below.
+		GUIControler.thisBestTime = bestRankTime[(int) MapSelect.currentRank - 1];
+		rankBasicGold = ((int[]) new UnityScript.Lang.Array( new object[] {50, 80, 100, 150, 180, 250, 350, 400, 600} ).ToBuiltin( typeof( int ) ));
+		GUIControler.thisBasicGold = rankBasicGold[(int) MapSelect.currentRank - 1];
+		int num = MapSelect.currentRank;
+		switch (num)
+		{
+			case 1:
+			pro = proA;
+			pawnFa = pawnFactorA;
+			break;
+			case 2:
+			pro = proB;
+			pawnFa = pawnFactorB;
+			break;
+			case 3:
+			pro = proC;
+			pawnFa = pawnFactorC;
+			break;
+			case 4:
+			pro = proD;
+			pawnFa = pawnFactorD;
+			break;
+			case 5:
+			pro = proE;
+			pawnFa = pawnFactorE;
+			break;
+			case 6:
+			pro = proF;
+			pawnFa = pawnFactorF;
+			break;
+			case 7:
+			pro = proG;
+			pawnFa = pawnFactorG;
+			break;
+			case 8:
+			pro = proH;
+			pawnFa = pawnFactorH;
+			break;
+			case 9:
+			pro = proI;
+			pawnFa = pawnFactorI;
+			break;
+		}
+	}
+	
+	public virtual void ChangeProRate()
+	{
+		// Wave thresholds widen as they go: with the defaults waves trigger at 0, 15, 55, 120 and
+		// so on, since the gap grows by difFactor each time.
+		if ( (int) playerCol.totalScore >= waveScore )
+		{
+			Debug.Log( ((string) ("waveScore  " + waveScore)) );
+			GUIControler.thisWave = (int) GUIControler.thisWave + 1;
+			waveScore = (int) waveScore + waveScoreDif;
+			waveScoreDif = (int) waveScoreDif + difFactor;
+			pawnRate = pawnRateThree[(int) rateNum];
+			Debug.Log( ((string) ("pawnRate  " + pawnRate)) );
+			// Each of the three interval slots gets rateDown shorter each cycle until it reaches
+			// 0.2 or below, so later cycles spawn faster.
+			if ( pawnRateThree[(int) rateNum] > 0.2f ) pawnRateThree[(int) rateNum] = (float) ((float) pawnRateThree[(int) rateNum] - rateDown);
+			rateNum = (int) rateNum + 1;
+			// rateNum cycles 1, 2, then wraps to 0 with a huge wave. The first wave banner is
+			// skipped after 90 seconds, but the 5-second spawn pause still applies.
+			if ( ((int) rateNum == 1) && !(Time.timeSinceLevelLoad > 90) )
+			{
+				coolTimeStart = Time.timeSinceLevelLoad + 5f;
+				StartCoroutine(SetWave());
+			}
+			if ( (int) rateNum == 2 )
+			{
+				coolTimeStart = Time.timeSinceLevelLoad + 5f;
+				StartCoroutine(SetWave());
+			}
+			if ( (int) rateNum > 2 )
+			{
+				rateNum = 0;
+				coolTimeStart = Time.timeSinceLevelLoad + 5f;
+				StartCoroutine(SetHugeWave());
+			}
+			int num = proNum;
+			switch (num)
+			{
+				case 1:
+				pro = proA;
+				proNum = (int) proNum + 1;
+				break;
+				case 2:
+				pro = proE;
+				proNum = (int) proNum + 1;
+				break;
+				case 3:
+				pro = proF;
+				proNum = (int) proNum + 1;
+				break;
+				case 4:
+				pro = proG;
+				proNum = (int) proNum + 1;
+				break;
+				case 5:
+				pro = proH;
+				proNum = (int) proNum + 1;
+				break;
+				case 6:
+				pro = proI;
+				proNum = (int) proNum + 1;
+				break;
+				case 7:
+				pro = proG;
+				proNum = (int) proNum + 1;
+				// Mix step 7 activates the towers and adds 70 to totalScore, which pushes the next
+				// wave threshold closer.
+				towerLau.setTowerActive( (((int) 75)), 50.0f );
+				playerCol.totalScore = (int) playerCol.totalScore + ((int) 70);
+				break;
+				case 8:
+				pro = proH;
+				proNum = (int) proNum + 1;
+				break;
+				case 9:
+				pro = proX;
+				// After proX the sequence jumps back to step 7, so the tower bonus repeats every
+				// third wave from then on.
+				proNum = 7;
+				break;
+			}
+		}
+		if ( !(Time.timeSinceLevelLoad > coolTimeStart) )
+		{
+			isCoolDown = true;
+		}
+		else
+		{
+			isCoolDown = false;
+		}
+	}
+	
+	public virtual void Update()
+	{
+		// Spawning pauses while currentBlueNumber is at maxBlueEnemy. nextPawnTime advances by a
+		// fixed step instead of being reset from the clock, so after a stall it catches up with
+		// one spawn per frame.
+		if ( ((Time.timeSinceLevelLoad >= nextPawnTime) && ((int) playerCol.currentBlueNumber < maxBlueEnemy)) )
+		{
+			ChoicePwanPoint();
+			if ( MenuControl.isAdventure )
+			{
+				if ( !isCoolDown ) ChangeEnemyKind();
+				ChangePawnRate();
+			}
+			 else
+			{
+				ChangeProRate();
+				if ( !isCoolDown ) ChangeEnemyKind();
+			}
+			// During a cool-down the spawn slot is used up but nothing appears, and no score is
+			// added.
+			if ( !isCoolDown ) Instantiate(enemyKind[(int) currentEnemyID],currentPawnPoint.position,currentPawnPoint.rotation);
+			nextPawnTime = (float) nextPawnTime + pawnRate;
+		}
+		// Adventure target is reached once the player's score passes the final threshold and
+		// equals the total spawned score.
+		if ( ( ( (int) playerCol.score >= ( pawnFa[((int) 5)] + 1 ) ) && ((int) playerCol.score == (int) playerCol.totalScore ) ) && !playerCol.isToTarget && MenuControl.isAdventure )
+		{
+			playerCol.isToTarget = true;
+		}
+	}
+	
+	public virtual void ChoicePwanPoint()
+	{
+		int rNum;
+		while (true)
+		{
+			// Picks one of the first five pawnPoint entries, never the same one twice in a row;
+			// pawnPoint needs at least five entries or this indexing fails.
+			rNum = Mathf.FloorToInt( UnityEngine.Random.Range( 0f, 5f ) ) % 5;
+			if ( (int) lastPawnNumber != rNum )
+			{
+				break;
+			}
+		}
+		lastPawnNumber = rNum;
+		currentPawnPoint = (Transform) pawnPoint[rNum];
+	}
+	
+	public virtual void ChangePawnRate()
+	{
+		if ( (int) playerCol.totalScore <= ((int) pawnFa[((int) 3)]) )
+		{
+			pawnRate = pawnFa[((int) 0)];
+			if ( isShowDebug )
+			{
+				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				isShowDebug = false;
+			}
+		}
+		 else if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 3)]) && (int) playerCol.totalScore <= ((int) pawnFa[((int) 4)]) )
+		{
+			pawnRate = pawnFa[((int) 1)];
+			if ( !isShowDebug )
+			{
+				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				isShowDebug = true;
+			}
+		}
+		 else if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 4)]) && (int) playerCol.totalScore <= ((int) pawnFa[((int) 5)]) )
+		{
+			// Entering the last score band starts a one-time 7-second spawn pause and the
+			// final-wave banner.
+			if ( switchCoolDown )
+			{
+				coolTimeStart = Time.timeSinceLevelLoad + 7f;
+				switchCoolDown = false;
+			}
+			pawnRate = pawnFa[((int) 2)];
+			if ( ((int) MapSelect.currentRank == 9) && !isTowerActive )
+			{
+				towerLau.setTowerActive( (((int) 100)), 1000.0f );
+				isTowerActive = true;
+				playerCol.totalScore = (int) playerCol.totalScore + ((int) 70);
+			}
+			Debug.Log( playerCol.totalScore );
+			if ( isShowDebug )
+			{
+				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				isShowDebug = false;
+				StartCoroutine(SetFinalWave());
+			}
+		}
+		 else
+		{
+			// Past the last threshold the interval becomes 100 seconds and the mix is all type 0,
+			// which effectively ends spawning.
+			pawnRate = (int) 100;
+			pro = proO;
+		}
+		if ( !(Time.timeSinceLevelLoad > coolTimeStart) )
+		{
+			isCoolDown = true;
+		}
+		else
+		{
+			isCoolDown = false;
+		}
+	}
+	
+	public virtual IEnumerator SetFinalWave()
+	{
+		yield return new WaitForSeconds( 8 );
+		GUIControler.isFinalActive = true;
+	}
+	
+	public virtual IEnumerator SetWave()
+	{
+		yield return new WaitForSeconds( 7 );
+		GUIControler.isWaveActive = true;
+	}
+	
+	public virtual IEnumerator SetHugeWave()
+	{
+		yield return new WaitForSeconds( 7 );
+		GUIControler.isHugeActive = true;
+	}
+	
+	public virtual void ChangeEnemyKind()
+	{
+		// Rounds the roll down to whole percent, 0.00 to 0.99, compared against running sums of
+		// pro.
+		rNum = Mathf.FloorToInt( UnityEngine.Random.value * 100 ) * 0.01f;
+		if ( rNum <= ((float) pro[((int) 0)]) )
+		{
+			currentEnemyID = 0;
+		}
+		 else if ( rNum > ((float) pro[((int) 0)]) && rNum <= ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)])) )
+		{
+			currentEnemyID = 1;
+		}
+		 else if ( rNum > ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)])) && rNum <= ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)])) )
+		{
+			currentEnemyID = 2;
+		}
+		 else if ( rNum > ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)])) && rNum <= ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)])) )
+		{
+			currentEnemyID = 3;
+		}
+		 else if ( rNum > ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)])) && rNum <= ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)])) )
+		{
+			currentEnemyID = 4;
+		}
+		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)])) )
+		{
+			currentEnemyID = 5;
+		}
+		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)])) )
+		{
+			currentEnemyID = 6;
+		}
+		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)])) )
+		{
+			currentEnemyID = 7;
+		}
+		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)]) + (float) pro[((int) 8)])) ) if ( MenuControl.isAdventure ) if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 4)]) && (int) totalRedEnemy < ((int) 3) ) currentEnemyID = 8; else currentEnemyID = 1; else currentEnemyID = 8; else currentEnemyID = 0;
+		// The same type never spawns twice running, because a repeat is turned into type 0.
+		if ( (int) currentEnemyID == (int) lastEnemyID ) currentEnemyID = 0;
+		int num = currentEnemyID;
+		switch (num)
+		{
+			case 0:
+			// totalScore grows by each spawn's point value here, and the wave and target checks
+			// compare the player's score against it.
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 1;
+			playerCol.totalScore = (int) playerCol.totalScore + 1;
+			break;
+			case 1:
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = (int) playerCol.totalScore + 3;
+			break;
+			case 2:
+			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			break;
+			case 3:
+			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			break;
+			case 4:
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 5;
+			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			break;
+			case 5:
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = (int) playerCol.totalScore + 8;
+			break;
+			case 6:
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = (int) playerCol.totalScore + 8;
+			break;
+			case 7:
+			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 7;
+			playerCol.totalScore = (int) playerCol.totalScore + 7;
+			break;
+			case 8:
+			playerCol.totalScore = (int) playerCol.totalScore + 20;
+			totalRedEnemy = (int) totalRedEnemy + 1;
+			break;
+		}
+		lastEnemyID = currentEnemyID;
+	}
+	
+}
+#pragma warning restore 109
