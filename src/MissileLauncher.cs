@@ -32,6 +32,7 @@ public class MissileLauncher : MonoBehaviour
         flashLeftRender = (MeshRenderer)GameObject.Find("L_muzzleFlash").GetComponent(typeof(MeshRenderer));
         flashRightRender = (MeshRenderer)GameObject.Find("R_muzzleFlash").GetComponent(typeof(MeshRenderer));
         flashLeftRender.enabled = flashRightRender.enabled = false;
+        changeWeapon(MenuControl.currentBBID);
     }
 
     //************************************

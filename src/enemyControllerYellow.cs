@@ -7,7 +7,7 @@ using UnityEngine;
 /// off screen.
 /// </summary>
 [Serializable]
-public class enemyControllerYellow : MonoBehaviour
+public class enemyControllerYellow : enemyController
 {
 	public enemyControllerYellow() {
 		enemyLife = 1;
@@ -288,7 +288,7 @@ public class enemyControllerYellow : MonoBehaviour
 		enemyIsDie = true;
 	}
 	
-	public virtual void playerHarm()
+	public override void playerHarm()
 	{
 		enemyLife = (int) enemyLife - 10;
 	}
