@@ -154,6 +154,7 @@ namespace Example
                 PaodanMissile shell = bullet.AddComponent<PaodanMissile>();
                 shell.explosion = explosion;
                 shell.harmDegree = 10 + 5 * i;
+                shell.lifeTime = 0.25f;
                 launcher.projectile[i] = bullet.AddComponent<Rigidbody>();
             }
 
@@ -175,7 +176,7 @@ namespace Example
             {
                 GameObject enemy = new GameObject("enemy" + kind);
                 enemy.tag = "enemys";
-                enemy.AddComponent<Collider>();
+                enemy.AddComponent<Collider>().radius = 0.3f;
                 enemyControllerYellow yellow = enemy.AddComponent<enemyControllerYellow>();
                 yellow.enemySpeed = 1 + 0.1f * kind;
                 yellow.bombReady = 1.5f;
