@@ -527,11 +527,11 @@ public class GameTests
 
         player = Adventure("TapRank1");
         var two = Spawned(200, "enemy");
-        two[0].obj.transform.position = new Vector3(0, 0, -2);
-        two[1].obj.transform.position = new Vector3(0, 0, -3.5f);
+        two[1].obj.transform.position = new Vector3(0, 0, -2);
+        two[0].obj.transform.position = new Vector3(0, 0, -3.5f);
         Run("frames 30");
         Assert.Equal(2, player.playerLife);
-        Assert.Equal(1, two[1].obj.GetComponent<enemyControllerYellow>().enemyLife);
+        Assert.Equal(1, two[0].obj.GetComponent<enemyControllerYellow>().enemyLife);
     }
 
     [Fact]
