@@ -18,8 +18,7 @@ namespace UnityEngine
         public static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
         public static bool quit;
         internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
-        static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> routines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-        static readonly Dictionary<IEnumerator, float> wakeTimes = new Dictionary<IEnumerator, float>();
+        static readonly List<Routine> routines = new List<Routine>();
         static string pendingLevel;
         static int framesSinceLoad;
 
@@ -30,7 +29,6 @@ namespace UnityEngine
             scene.Clear();
             destroys.Clear();
             routines.Clear();
-            wakeTimes.Clear();
             Physics.ignored.Clear();
             pendingLevel = null;
             framesSinceLoad = 0;
@@ -57,8 +55,8 @@ namespace UnityEngine
             Physics.Step();
             foreach (MonoBehaviour behaviour in Behaviours())
                 if (Alive(behaviour)) Call(behaviour, "Update");
-            foreach (KeyValuePair<MonoBehaviour, IEnumerator> routine in routines.ToList())
-                if (wakeTimes[routine.Value] <= Time.timeSinceLevelLoad && !routine.Key.gameObject.destroyed && !Advance(routine.Value))
+            foreach (Routine routine in routines.ToList())
+                if (routine.wakeTime <= Time.timeSinceLevelLoad && !routine.owner.gameObject.destroyed && !routine.Advance())
                     routines.Remove(routine);
             foreach (KeyValuePair<Object, float> destroy in destroys.ToList())
                 if (destroy.Value <= Time.timeSinceLevelLoad)
@@ -96,17 +94,26 @@ namespace UnityEngine
                 m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
-            if (Advance(routine)) routines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(owner, routine));
+            Routine routine = new Routine { owner = owner, body = body };
+            if (routine.Advance()) routines.Add(routine);
         }
 
-        static bool Advance(IEnumerator routine)
+        /// <summary>A running coroutine and the time its current WaitForSeconds ends.</summary>
+        class Routine
         {
-            if (!routine.MoveNext()) return false;
-            WaitForSeconds wait = routine.Current as WaitForSeconds;
-            wakeTimes[routine] = Time.timeSinceLevelLoad + (wait == null ? 0 : wait.seconds);
-            return true;
+            public MonoBehaviour owner;
+            public IEnumerator body;
+            public float wakeTime;
+
+            public bool Advance()
+            {
+                if (!body.MoveNext()) return false;
+                WaitForSeconds wait = body.Current as WaitForSeconds;
+                wakeTime = Time.timeSinceLevelLoad + (wait == null ? 0 : wait.seconds);
+                return true;
+            }
         }
 
         static void Remove(Object target)

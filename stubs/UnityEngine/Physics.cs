@@ -50,25 +50,25 @@ namespace UnityEngine
         /// <summary>Active colliders on the mask's layers whose sphere reaches into this one.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
-            return Colliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0
+            return Active<Collider>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0
                 && (c.transform.position - position).magnitude <= radius + c.radius).ToArray();
         }
 
-        static List<Collider> Colliders()
+        static List<T> Active<T>()
         {
-            return Engine.scene.Where(g => g.active).SelectMany(g => g.components.OfType<Collider>()).ToList();
+            return Engine.scene.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToList();
         }
 
         /// <summary>Moves each moving rigidbody; the first touch of another collider calls
         /// OnCollisionEnter on the rigidbody's scripts.</summary>
         internal static void Step()
         {
-            foreach (Rigidbody body in Engine.scene.Where(g => g.active).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in Active<Rigidbody>())
             {
                 if (body.velocity.sqrMagnitude == 0) continue;
                 body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
                 Collider own = body.collider;
-                foreach (Collider other in Colliders())
+                foreach (Collider other in Active<Collider>())
                 {
                     Vector3 gap = body.transform.position - other.transform.position;
                     if (other.gameObject == body.gameObject || body.touching.Contains(other)
