@@ -114,7 +114,7 @@ public class enemyControllerYellow : enemyController
 		// Height over width of the main camera, e.g. 0.5625 at 1920x1080; the icon code compares
 		// the enemy's screen slope against it to decide whether the enemy leaves through the
 		// top/bottom or the left/right edge.
-		Kcamera = mainCamera.pixelHeight / mainCamera.pixelWidth;
+		Kcamera = (float) mainCamera.pixelHeight / mainCamera.pixelWidth;
 		headIconTr = (Transform) headIcon.GetComponent(typeof( Transform ));
 		headIconInstance = ((Spawner.Spawn(headIcon,headIconTr.position,headIconTr.rotation)) as GameObject);
 		headRender = (MeshRenderer) headIconInstance.GetComponent(typeof( MeshRenderer ));
@@ -176,6 +176,7 @@ public class enemyControllerYellow : enemyController
 		if ( ( ( (_transform.position.x > 12) || (_transform.position.x < -12) ) || (_transform.position.z > 12) ) || (_transform.position.z < -12) )
 		{
 			Destroy( gameObject );
+			Spawner.Destroy(headIconInstance);
 			playerCol.addScore( 5 );
 		}
 		// A dead enemy no longer takes hits or moves its icon; its headIconInstance was already
@@ -229,10 +230,10 @@ public class enemyControllerYellow : enemyController
 			Krelative = (enemySPosition.y - (mainCamera.pixelHeight / 2)) / (enemySPosition.x - mainCamera.pixelWidth / 2);
 			if ( enemySPosition.x == (mainCamera.pixelWidth / 2) )
 			{
-				headRender.enabled = true;
-				if ( enemySPosition.y > (mainCamera.pixelHeight / 2 + headOffset) )
+				headRender.enabled = ( enemySPosition.y > (mainCamera.pixelHeight + headOffset) ) || ( enemySPosition.y < (0 - headOffset) );
+				if ( enemySPosition.y > (mainCamera.pixelHeight + headOffset) )
 				{
-					borderHeadY = (mainCamera.pixelHeight / 2) - iconOffset;
+					borderHeadY = mainCamera.pixelHeight - iconOffset;
 				}
 				if ( enemySPosition.y < (0 - headOffset) )
 				{

@@ -301,9 +301,8 @@ public class enemyPawner : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		// Spawning pauses while currentBlueNumber is at maxBlueEnemy. nextPawnTime advances by a
-		// fixed step instead of being reset from the clock, so after a stall it catches up with
-		// one spawn per frame.
+		// Spawning pauses while currentBlueNumber is at maxBlueEnemy. nextPawnTime is set from the
+		// clock, so after a stall spawning resumes at pawnRate instead of catching up.
 		if ( ((Time.timeSinceLevelLoad >= nextPawnTime) && ((int) playerCol.currentBlueNumber < maxBlueEnemy)) )
 		{
 			ChoicePwanPoint();
@@ -320,7 +319,7 @@ public class enemyPawner : MonoBehaviour
 			// During a cool-down the spawn slot is used up but nothing appears, and no score is
 			// added.
 			if ( !isCoolDown ) Instantiate(enemyKind[(int) currentEnemyID],currentPawnPoint.position,currentPawnPoint.rotation);
-			nextPawnTime = (float) nextPawnTime + pawnRate;
+			nextPawnTime = Time.timeSinceLevelLoad + pawnRate;
 		}
 		// Adventure target is reached once the player's score passes the final threshold and
 		// equals the total spawned score.

@@ -203,7 +203,7 @@ public class enemyPawner0 : MonoBehaviour
 					break;
 				
 				case 3:							//第三关设定
-					pro = proF;
+					pro = proC;
 					pawnFa = pawnFactorC;
 					break;
 				
@@ -389,9 +389,8 @@ public class enemyPawner0 : MonoBehaviour
 			if(!isCoolDown)										//冷却时间判断
 				Instantiate(enemyKind[currentEnemyID], currentPawnPoint.position, currentPawnPoint.rotation); 		//current point
 			
-			// This adds to the previous due time rather than to the current time, so if a spawn
-			// was late the next ones catch up.
-			nextPawnTime += pawnRate;							//添加下次生成时间
+			// This adds to the current time, so spawns that were held back do not catch up in a burst.
+			nextPawnTime = Time.timeSinceLevelLoad + pawnRate;							//添加下次生成时间
 		}
 		
 		// The target is flagged only once score has passed the last threshold and score equals

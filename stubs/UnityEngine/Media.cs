@@ -9,8 +9,8 @@ namespace UnityEngine
     /// orthographicSize world units from the centre to the top of the screen.</summary>
     public class Camera : Behaviour
     {
-        public float pixelWidth = 800;
-        public float pixelHeight = 480;
+        public int pixelWidth = 800;
+        public int pixelHeight = 480;
         public float nearClipPlane = 0.3f;
         public float orthographicSize = 5;
 
