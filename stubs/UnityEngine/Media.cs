@@ -14,17 +14,17 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float orthographicSize = 5;
 
-        float PixelsPerUnit { get { return pixelHeight / 2 / orthographicSize; } }
+        float PixelsPerUnit { get { return pixelHeight / 2f / orthographicSize; } }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            return new Vector3(pixelWidth / 2 + local.x * PixelsPerUnit, pixelHeight / 2 + local.y * PixelsPerUnit, local.z);
+            return new Vector3(pixelWidth / 2f + local.x * PixelsPerUnit, pixelHeight / 2f + local.y * PixelsPerUnit, local.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            Vector3 local = new Vector3((position.x - pixelWidth / 2) / PixelsPerUnit, (position.y - pixelHeight / 2) / PixelsPerUnit, position.z);
+            Vector3 local = new Vector3((position.x - pixelWidth / 2f) / PixelsPerUnit, (position.y - pixelHeight / 2f) / PixelsPerUnit, position.z);
             return transform.position + transform.rotation * local;
         }
     }
