@@ -103,7 +103,7 @@ public class GameTests
         return Spawned(1, "enemy").Single().obj;
     }
 
-    // Job 1
+    // Saved progress
     [Fact]
     public void SavedProgressComesBackAndAbsentKeysGiveDefaults()
     {
@@ -121,7 +121,7 @@ public class GameTests
         Assert.Equal(1555555550, MenuControl.rankLevel1);
     }
 
-    // Job 2
+    // Menu buttons
     [Fact]
     public void MenuButtonsSetTheModeMoveThePanelsAndClearTheSave()
     {
@@ -149,7 +149,7 @@ public class GameTests
         Assert.Equal(100f, At("shopTr").position.x);
     }
 
-    // Job 3
+    // Monster head
     [Fact]
     public void MonsterHeadDriftsUpRightAndGrows()
     {
@@ -163,7 +163,7 @@ public class GameTests
         Assert.Equal(1.06f, head.localScale.x, 3);
     }
 
-    // Job 4
+    // Map choice
     [Fact]
     public void MapChoiceShowsThatMapsRanksAndScores()
     {
@@ -205,7 +205,7 @@ public class GameTests
         Assert.Equal("Final Wave:0", Text("finalWave"));
     }
 
-    // Job 5
+    // Rank start
     [Fact]
     public void RankStartLoadsTheLevelAndBackMenuReturns()
     {
@@ -224,7 +224,7 @@ public class GameTests
         Assert.True(Has<MenuControl>());
     }
 
-    // Job 6
+    // Auto-aim
     [Fact]
     public void AutoAimToggleSwitchesAutoAim()
     {
@@ -237,7 +237,7 @@ public class GameTests
         Assert.False(MapSelect.isAutoAim);
     }
 
-    // Job 7
+    // Shop
     [Fact]
     public void BuyingARowPaysAddsSavesAndSelectsItsBullet()
     {
@@ -289,7 +289,7 @@ public class GameTests
         Assert.Equal(100f, At("dialogTr").position.x);
     }
 
-    // Job 8
+    // Bullet choice and suit
     [Fact]
     public void BulletAndSuitChoicesAreSavedOnLeavingTheShop()
     {
@@ -306,7 +306,7 @@ public class GameTests
         Assert.Equal(100f, At("shopTr").position.x);
     }
 
-    // Job 9
+    // Rate dialog
     [Fact]
     public void RateDialogShowsOnTheSixthVisitAndPaysOnce()
     {
@@ -333,7 +333,7 @@ public class GameTests
         Assert.Equal(100, MenuControl.playerTotalGold);
     }
 
-    // Job 10
+    // Billing callback
     [Fact]
     public void PaymentCallbackPaysOnlyForAPaidMessageAndOnlyWhenCalled()
     {
@@ -349,7 +349,7 @@ public class GameTests
         Assert.Equal("$1,300", Text("totalGoldTx"));
     }
 
-    // Job 11
+    // Adventure spawning
     [Fact]
     public void AdventureSpawnsTheRanksMixAtTheSpawnPoints()
     {
@@ -428,7 +428,7 @@ public class GameTests
         Assert.Equal(5, spawned.Count(s => s.obj.name == "enemy8(Clone)"));
     }
 
-    // Job 12
+    // Survival spawning
     [Fact]
     public void SurvivalAnnouncesTheFirstWave()
     {
@@ -489,7 +489,7 @@ public class GameTests
         Assert.Equal(new[] { 9, 15 }, TowerWaves(Script<PlayerCollision>()));
     }
 
-    // Job 13
+    // Yellow enemy
     [Fact]
     public void YellowEnemyRunsRushesExplodesAndScores()
     {
@@ -564,7 +564,7 @@ public class GameTests
         Assert.False(icon.GetComponent<MeshRenderer>().enabled);
     }
 
-    // Job 14
+    // Gun
     [Fact]
     public void GunFiresTheShopsBulletWhileFiring()
     {
@@ -593,7 +593,7 @@ public class GameTests
         Assert.InRange(shots.Count, 9, 10);
     }
 
-    // Job 15
+    // Shell
     [Fact]
     public void ShellFliesForwardAndExplodesAtTheEndOfItsLife()
     {
