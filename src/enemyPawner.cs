@@ -137,34 +137,34 @@ public class enemyPawner : MonoBehaviour
 		// Each pawnFactor row lists three spawn intervals in seconds followed by three score
 		// thresholds; for example A spawns every 3 s up to a score of 5, every 2 s up to 25, every
 		// 1 s up to 45, and then stops.
-		pawnFactorA = ((float[]) new UnityScript.Lang.Array( new object[] {3, 2, 1, 5, 25, 45} ).ToBuiltin( typeof( float ) ));
-		pawnFactorB = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1.5f, 0.8f, 10, 30, 50} ).ToBuiltin( typeof( float ) ));
-		pawnFactorC = ((float[]) new UnityScript.Lang.Array( new object[] {1.8f, 1.2f, 0.7f, 10, 50, 80} ).ToBuiltin( typeof( float ) ));
-		pawnFactorD = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1, 0.6f, 15, 50, 90} ).ToBuiltin( typeof( float ) ));
-		pawnFactorE = ((float[]) new UnityScript.Lang.Array( new object[] {1.8f, 1, 0.7f, 20, 60, 90} ).ToBuiltin( typeof( float ) ));
-		pawnFactorF = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 0.8f, 0.5f, 20, 80, 110} ).ToBuiltin( typeof( float ) ));
-		pawnFactorG = ((float[]) new UnityScript.Lang.Array( new object[] {2, 1, 0.6f, 30, 80, 160} ).ToBuiltin( typeof( float ) ));
-		pawnFactorH = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 0.9f, 0.5f, 30, 120, 200} ).ToBuiltin( typeof( float ) ));
-		pawnFactorI = ((float[]) new UnityScript.Lang.Array( new object[] {1.0f, 0.6f, 0.4f, 50, 140, 300} ).ToBuiltin( typeof( float ) ));
+		pawnFactorA = new float[] {3, 2, 1, 5, 25, 45};
+		pawnFactorB = new float[] {2, 1.5f, 0.8f, 10, 30, 50};
+		pawnFactorC = new float[] {1.8f, 1.2f, 0.7f, 10, 50, 80};
+		pawnFactorD = new float[] {2, 1, 0.6f, 15, 50, 90};
+		pawnFactorE = new float[] {1.8f, 1, 0.7f, 20, 60, 90};
+		pawnFactorF = new float[] {1.5f, 0.8f, 0.5f, 20, 80, 110};
+		pawnFactorG = new float[] {2, 1, 0.6f, 30, 80, 160};
+		pawnFactorH = new float[] {1.5f, 0.9f, 0.5f, 30, 120, 200};
+		pawnFactorI = new float[] {1.0f, 0.6f, 0.4f, 50, 140, 300};
 		// Each pro row gives the chance of each of the nine enemyKind entries; ChangeEnemyKind
 		// walks them as a running sum, so enemyKind needs at least nine entries.
-		proA = ((float[]) new UnityScript.Lang.Array( new object[] {0.8f, 0.0f, 0.0f, 0.2f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		proB = ((float[]) new UnityScript.Lang.Array( new object[] {0.7f, 0.2f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		proC = ((float[]) new UnityScript.Lang.Array( new object[] {0.6f, 0.2f, 0.1f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		proD = ((float[]) new UnityScript.Lang.Array( new object[] {0.7f, 0.2f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		proE = ((float[]) new UnityScript.Lang.Array( new object[] {0.5f, 0.3f, 0.1f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		proF = ((float[]) new UnityScript.Lang.Array( new object[] {0.55f, 0.2f, 0.05f, 0.15f, 0.0f, 0.0f, 0.0f, 0.0f, 0.05f} ).ToBuiltin( typeof( float ) ));
-		proG = ((float[]) new UnityScript.Lang.Array( new object[] {0.2f, 0.4f, 0.1f, 0.1f, 0.05f, 0.1f, 0.0f, 0.0f, 0.05f} ).ToBuiltin( typeof( float ) ));
-		proH = ((float[]) new UnityScript.Lang.Array( new object[] {0.3f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.02f, 0.0f, 0.08f} ).ToBuiltin( typeof( float ) ));
-		proI = ((float[]) new UnityScript.Lang.Array( new object[] {0.2f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.0f, 0.1f, 0.1f} ).ToBuiltin( typeof( float ) ));
-		proX = ((float[]) new UnityScript.Lang.Array( new object[] {0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.15f, 0.15f, 0.1f, 0.1f} ).ToBuiltin( typeof( float ) ));
-		proO = ((float[]) new UnityScript.Lang.Array( new object[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f} ).ToBuiltin( typeof( float ) ));
-		pawnRateThree = ((float[]) new UnityScript.Lang.Array( new object[] {1.5f, 1.0f, 0.6f} ).ToBuiltin( typeof( float ) ));
-		bestRankTime = ((float[]) new UnityScript.Lang.Array( new object[] {75, 70, 88, 90, 85, 95, 89, 85, 100} ).ToBuiltin( typeof( float ) ));
+		proA = new float[] {0.8f, 0.0f, 0.0f, 0.2f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f};
+		proB = new float[] {0.7f, 0.2f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f};
+		proC = new float[] {0.6f, 0.2f, 0.1f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f};
+		proD = new float[] {0.7f, 0.2f, 0.0f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f};
+		proE = new float[] {0.5f, 0.3f, 0.1f, 0.1f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f};
+		proF = new float[] {0.55f, 0.2f, 0.05f, 0.15f, 0.0f, 0.0f, 0.0f, 0.0f, 0.05f};
+		proG = new float[] {0.2f, 0.4f, 0.1f, 0.1f, 0.05f, 0.1f, 0.0f, 0.0f, 0.05f};
+		proH = new float[] {0.3f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.02f, 0.0f, 0.08f};
+		proI = new float[] {0.2f, 0.2f, 0.1f, 0.1f, 0.1f, 0.1f, 0.0f, 0.1f, 0.1f};
+		proX = new float[] {0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.15f, 0.15f, 0.1f, 0.1f};
+		proO = new float[] {1.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f, 0.0f};
+		pawnRateThree = new float[] {1.5f, 1.0f, 0.6f};
+		bestRankTime = new float[] {75, 70, 88, 90, 85, 95, 89, 85, 100};
 		// MapSelect.currentRank is used as a 1-based index, so only ranks 1 to 9 are valid; any
 		// other value fails here before the switch below.
 		GUIControler.thisBestTime = bestRankTime[(int) MapSelect.currentRank - 1];
-		rankBasicGold = ((int[]) new UnityScript.Lang.Array( new object[] {50, 80, 100, 150, 180, 250, 350, 400, 600} ).ToBuiltin( typeof( int ) ));
+		rankBasicGold = new int[] {50, 80, 100, 150, 180, 250, 350, 400, 600};
 		GUIControler.thisBasicGold = rankBasicGold[(int) MapSelect.currentRank - 1];
 		int num = MapSelect.currentRank;
 		switch (num)
