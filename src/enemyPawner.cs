@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-#pragma warning disable 109
 /// <summary>
 /// Spawns enemies at random points on a timer. In adventure mode the spawn interval follows
 /// per-rank score thresholds; otherwise waves advance with the total score, alternating normal and
@@ -163,11 +162,10 @@ public class enemyPawner : MonoBehaviour
 		bestRankTime = new float[] {75, 70, 88, 90, 85, 95, 89, 85, 100};
 		// MapSelect.currentRank is used as a 1-based index, so only ranks 1 to 9 are valid; any
 		// other value fails here before the switch below.
-		GUIControler.thisBestTime = bestRankTime[(int) MapSelect.currentRank - 1];
+		GUIControler.thisBestTime = bestRankTime[MapSelect.currentRank - 1];
 		rankBasicGold = new int[] {50, 80, 100, 150, 180, 250, 350, 400, 600};
-		GUIControler.thisBasicGold = rankBasicGold[(int) MapSelect.currentRank - 1];
-		int num = MapSelect.currentRank;
-		switch (num)
+		GUIControler.thisBasicGold = rankBasicGold[MapSelect.currentRank - 1];
+		switch (MapSelect.currentRank)
 		{
 			case 1:
 			pro = proA;
@@ -212,74 +210,73 @@ public class enemyPawner : MonoBehaviour
 	{
 		// Wave thresholds widen as they go: with the defaults waves trigger at 0, 15, 55, 120 and
 		// so on, since the gap grows by difFactor each time.
-		if ( (int) playerCol.totalScore >= waveScore )
+		if ( playerCol.totalScore >= waveScore )
 		{
-			Debug.Log( ((string) ("waveScore  " + waveScore)) );
-			GUIControler.thisWave = (int) GUIControler.thisWave + 1;
-			waveScore = (int) waveScore + waveScoreDif;
-			waveScoreDif = (int) waveScoreDif + difFactor;
-			pawnRate = pawnRateThree[(int) rateNum];
-			Debug.Log( ((string) ("pawnRate  " + pawnRate)) );
+			Debug.Log( "waveScore  " + waveScore );
+			GUIControler.thisWave = GUIControler.thisWave + 1;
+			waveScore = waveScore + waveScoreDif;
+			waveScoreDif = waveScoreDif + difFactor;
+			pawnRate = pawnRateThree[rateNum];
+			Debug.Log( "pawnRate  " + pawnRate );
 			// Each of the three interval slots gets rateDown shorter each cycle until it reaches
 			// 0.2 or below, so later cycles spawn faster.
-			if ( pawnRateThree[(int) rateNum] > 0.2f ) pawnRateThree[(int) rateNum] = (float) ((float) pawnRateThree[(int) rateNum] - rateDown);
-			rateNum = (int) rateNum + 1;
+			if ( pawnRateThree[rateNum] > 0.2f ) pawnRateThree[rateNum] = pawnRateThree[rateNum] - rateDown;
+			rateNum = rateNum + 1;
 			// rateNum cycles 1, 2, then wraps to 0 with a huge wave. The first wave banner is
 			// skipped after 90 seconds, but the 5-second spawn pause still applies.
-			if ( ((int) rateNum == 1) && !(Time.timeSinceLevelLoad > 90) )
+			if ( (rateNum == 1) && !(Time.timeSinceLevelLoad > 90) )
 			{
 				coolTimeStart = Time.timeSinceLevelLoad + 5f;
 				StartCoroutine(SetWave());
 			}
-			if ( (int) rateNum == 2 )
+			if ( rateNum == 2 )
 			{
 				coolTimeStart = Time.timeSinceLevelLoad + 5f;
 				StartCoroutine(SetWave());
 			}
-			if ( (int) rateNum > 2 )
+			if ( rateNum > 2 )
 			{
 				rateNum = 0;
 				coolTimeStart = Time.timeSinceLevelLoad + 5f;
 				StartCoroutine(SetHugeWave());
 			}
-			int num = proNum;
-			switch (num)
+			switch (proNum)
 			{
 				case 1:
 				pro = proA;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 2:
 				pro = proE;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 3:
 				pro = proF;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 4:
 				pro = proG;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 5:
 				pro = proH;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 6:
 				pro = proI;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 7:
 				pro = proG;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				// Mix step 7 activates the towers and adds 70 to totalScore, which pushes the next
 				// wave threshold closer.
-				towerLau.setTowerActive( (((int) 75)), 50.0f );
-				playerCol.totalScore = (int) playerCol.totalScore + ((int) 70);
+				towerLau.setTowerActive( 75, 50.0f );
+				playerCol.totalScore = playerCol.totalScore + 70;
 				break;
 				case 8:
 				pro = proH;
-				proNum = (int) proNum + 1;
+				proNum = proNum + 1;
 				break;
 				case 9:
 				pro = proX;
@@ -303,9 +300,9 @@ public class enemyPawner : MonoBehaviour
 	{
 		// Spawning pauses while currentBlueNumber is at maxBlueEnemy. nextPawnTime is set from the
 		// clock, so after a stall spawning resumes at pawnRate instead of catching up.
-		if ( ((Time.timeSinceLevelLoad >= nextPawnTime) && ((int) playerCol.currentBlueNumber < maxBlueEnemy)) )
+		if ( ((Time.timeSinceLevelLoad >= nextPawnTime) && (playerCol.currentBlueNumber < maxBlueEnemy)) )
 		{
-			ChoicePwanPoint();
+			ChoosePawnPoint();
 			if ( MenuControl.isAdventure )
 			{
 				if ( !isCoolDown ) ChangeEnemyKind();
@@ -318,55 +315,55 @@ public class enemyPawner : MonoBehaviour
 			}
 			// During a cool-down the spawn slot is used up but nothing appears, and no score is
 			// added.
-			if ( !isCoolDown ) Instantiate(enemyKind[(int) currentEnemyID],currentPawnPoint.position,currentPawnPoint.rotation);
+			if ( !isCoolDown ) Instantiate(enemyKind[currentEnemyID],currentPawnPoint.position,currentPawnPoint.rotation);
 			nextPawnTime = Time.timeSinceLevelLoad + pawnRate;
 		}
 		// Adventure target is reached once the player's score passes the final threshold and
 		// equals the total spawned score.
-		if ( ( ( (int) playerCol.score >= ( pawnFa[((int) 5)] + 1 ) ) && ((int) playerCol.score == (int) playerCol.totalScore ) ) && !playerCol.isToTarget && MenuControl.isAdventure )
+		if ( ( ( playerCol.score >= ( pawnFa[5] + 1 ) ) && (playerCol.score == playerCol.totalScore ) ) && !playerCol.isToTarget && MenuControl.isAdventure )
 		{
 			playerCol.isToTarget = true;
 		}
 	}
 	
-	public virtual void ChoicePwanPoint()
+	public virtual void ChoosePawnPoint()
 	{
-		int rNum;
+		int num;
 		while (true)
 		{
 			// Picks one of the first five pawnPoint entries, never the same one twice in a row;
 			// pawnPoint needs at least five entries or this indexing fails.
-			rNum = Mathf.FloorToInt( UnityEngine.Random.Range( 0f, 5f ) ) % 5;
-			if ( (int) lastPawnNumber != rNum )
+			num = Mathf.FloorToInt( UnityEngine.Random.Range( 0f, 5f ) ) % 5;
+			if ( lastPawnNumber != num )
 			{
 				break;
 			}
 		}
-		lastPawnNumber = rNum;
-		currentPawnPoint = (Transform) pawnPoint[rNum];
+		lastPawnNumber = num;
+		currentPawnPoint = pawnPoint[num];
 	}
 	
 	public virtual void ChangePawnRate()
 	{
-		if ( (int) playerCol.totalScore <= ((int) pawnFa[((int) 3)]) )
+		if ( playerCol.totalScore <= pawnFa[3] )
 		{
-			pawnRate = pawnFa[((int) 0)];
+			pawnRate = pawnFa[0];
 			if ( isShowDebug )
 			{
-				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				Debug.Log( "pawnRate      " + pawnRate );
 				isShowDebug = false;
 			}
 		}
-		 else if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 3)]) && (int) playerCol.totalScore <= ((int) pawnFa[((int) 4)]) )
+		 else if ( playerCol.totalScore > pawnFa[3] && playerCol.totalScore <= pawnFa[4] )
 		{
-			pawnRate = pawnFa[((int) 1)];
+			pawnRate = pawnFa[1];
 			if ( !isShowDebug )
 			{
-				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				Debug.Log( "pawnRate      " + pawnRate );
 				isShowDebug = true;
 			}
 		}
-		 else if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 4)]) && (int) playerCol.totalScore <= ((int) pawnFa[((int) 5)]) )
+		 else if ( playerCol.totalScore > pawnFa[4] && playerCol.totalScore <= pawnFa[5] )
 		{
 			// Entering the last score band starts a one-time 7-second spawn pause and the
 			// final-wave banner.
@@ -375,17 +372,17 @@ public class enemyPawner : MonoBehaviour
 				coolTimeStart = Time.timeSinceLevelLoad + 7f;
 				switchCoolDown = false;
 			}
-			pawnRate = pawnFa[((int) 2)];
-			if ( ((int) MapSelect.currentRank == 9) && !isTowerActive )
+			pawnRate = pawnFa[2];
+			if ( (MapSelect.currentRank == 9) && !isTowerActive )
 			{
-				towerLau.setTowerActive( (((int) 100)), 1000.0f );
+				towerLau.setTowerActive( 100, 1000.0f );
 				isTowerActive = true;
-				playerCol.totalScore = (int) playerCol.totalScore + ((int) 70);
+				playerCol.totalScore = playerCol.totalScore + 70;
 			}
 			Debug.Log( playerCol.totalScore );
 			if ( isShowDebug )
 			{
-				Debug.Log( ((string) ("pawnRate      " + pawnRate)) );
+				Debug.Log( "pawnRate      " + pawnRate );
 				isShowDebug = false;
 				StartCoroutine(SetFinalWave());
 			}
@@ -394,7 +391,7 @@ public class enemyPawner : MonoBehaviour
 		{
 			// Past the last threshold the interval becomes 100 seconds and the mix is all type 0,
 			// which effectively ends spawning.
-			pawnRate = (int) 100;
+			pawnRate = 100;
 			pro = proO;
 		}
 		if ( !(Time.timeSinceLevelLoad > coolTimeStart) )
@@ -430,83 +427,90 @@ public class enemyPawner : MonoBehaviour
 		// Rounds the roll down to whole percent, 0.00 to 0.99, compared against running sums of
 		// pro.
 		rNum = Mathf.FloorToInt( UnityEngine.Random.value * 100 ) * 0.01f;
-		if ( rNum <= ((float) pro[((int) 0)]) )
+		if ( rNum <= pro[0] )
 		{
 			currentEnemyID = 0;
 		}
-		 else if ( rNum > ((float) pro[((int) 0)]) && rNum <= ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)])) )
+		 else if ( rNum > pro[0] && rNum <= pro[0] + pro[1] )
 		{
 			currentEnemyID = 1;
 		}
-		 else if ( rNum > ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)])) && rNum <= ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)])) )
+		 else if ( rNum > pro[0] + pro[1] && rNum <= pro[0] + pro[1] + pro[2] )
 		{
 			currentEnemyID = 2;
 		}
-		 else if ( rNum > ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)])) && rNum <= ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)])) )
+		 else if ( rNum > pro[0] + pro[1] + pro[2] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] )
 		{
 			currentEnemyID = 3;
 		}
-		 else if ( rNum > ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)])) && rNum <= ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)])) )
+		 else if ( rNum > pro[0] + pro[1] + pro[2] + pro[3] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] + pro[4] )
 		{
 			currentEnemyID = 4;
 		}
-		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)])) )
+		 else if ( rNum > pro[0] + pro[1] + pro[2] + pro[3] + pro[4] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] )
 		{
 			currentEnemyID = 5;
 		}
-		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)])) )
+		 else if ( rNum > pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] + pro[6] )
 		{
 			currentEnemyID = 6;
 		}
-		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)])) )
+		 else if ( rNum > pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] + pro[6] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] + pro[6] + pro[7] )
 		{
 			currentEnemyID = 7;
 		}
-		 else if ( rNum > ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)])) && rNum <= ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) ((float) pro[((int) 0)] + (float) pro[((int) 1)]) + (float) pro[((int) 2)]) + (float) pro[((int) 3)]) + (float) pro[((int) 4)]) + (float) pro[((int) 5)]) + (float) pro[((int) 6)]) + (float) pro[((int) 7)]) + (float) pro[((int) 8)])) ) if ( MenuControl.isAdventure ) if ( (int) playerCol.totalScore > ((int) pawnFa[((int) 4)]) && (int) totalRedEnemy < ((int) 3) ) currentEnemyID = 8; else currentEnemyID = 1; else currentEnemyID = 8; else currentEnemyID = 0;
+		 else if ( rNum > pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] + pro[6] + pro[7] && rNum <= pro[0] + pro[1] + pro[2] + pro[3] + pro[4] + pro[5] + pro[6] + pro[7] + pro[8] )
+		{
+			if ( MenuControl.isAdventure )
+			{
+				if ( playerCol.totalScore > pawnFa[4] && totalRedEnemy < 3 ) currentEnemyID = 8;
+				 else currentEnemyID = 1;
+			}
+			 else currentEnemyID = 8;
+		}
+		 else currentEnemyID = 0;
 		// The same type never spawns twice running, because a repeat is turned into type 0.
-		if ( (int) currentEnemyID == (int) lastEnemyID ) currentEnemyID = 0;
-		int num = currentEnemyID;
-		switch (num)
+		if ( currentEnemyID == lastEnemyID ) currentEnemyID = 0;
+		switch (currentEnemyID)
 		{
 			case 0:
 			// totalScore grows by each spawn's point value here, and the wave and target checks
 			// compare the player's score against it.
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 1;
-			playerCol.totalScore = (int) playerCol.totalScore + 1;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 1;
+			playerCol.totalScore = playerCol.totalScore + 1;
 			break;
 			case 1:
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
-			playerCol.totalScore = (int) playerCol.totalScore + 3;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = playerCol.totalScore + 3;
 			break;
 			case 2:
-			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			playerCol.totalScore = playerCol.totalScore + 5;
 			break;
 			case 3:
-			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			playerCol.totalScore = playerCol.totalScore + 5;
 			break;
 			case 4:
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 5;
-			playerCol.totalScore = (int) playerCol.totalScore + 5;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 5;
+			playerCol.totalScore = playerCol.totalScore + 5;
 			break;
 			case 5:
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
-			playerCol.totalScore = (int) playerCol.totalScore + 8;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = playerCol.totalScore + 8;
 			break;
 			case 6:
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 3;
-			playerCol.totalScore = (int) playerCol.totalScore + 8;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+			playerCol.totalScore = playerCol.totalScore + 8;
 			break;
 			case 7:
-			playerCol.currentBlueNumber = (int) playerCol.currentBlueNumber + 7;
-			playerCol.totalScore = (int) playerCol.totalScore + 7;
+			playerCol.currentBlueNumber = playerCol.currentBlueNumber + 7;
+			playerCol.totalScore = playerCol.totalScore + 7;
 			break;
 			case 8:
-			playerCol.totalScore = (int) playerCol.totalScore + 20;
-			totalRedEnemy = (int) totalRedEnemy + 1;
+			playerCol.totalScore = playerCol.totalScore + 20;
+			totalRedEnemy = totalRedEnemy + 1;
 			break;
 		}
 		lastEnemyID = currentEnemyID;
 	}
 	
 }
-#pragma warning restore 109
