@@ -328,8 +328,8 @@ public class enemyPawner0 : MonoBehaviour
 				case 9:
 					pro = proX;
 					proNum ++;
-					// Case 9 runs only once, because the loop from 12 goes back to 7. The towers
-					// are activated and the score bonus is added a single time.
+					// The loop from 12 goes back to 7, so case 9 comes round every sixth wave and
+					// the towers are activated and the score bonus added each time.
 					towerLau.setTowerActive(75, 50);
 					playerCol.totalScore += 70;
 					break;
@@ -365,7 +365,7 @@ public class enemyPawner0 : MonoBehaviour
 		if (Time.timeSinceLevelLoad > nextPawnTime 			//满足下次产生时间
 			&& playerCol.currentBlueNumber < maxBlueEnemy) 
 		{
-			ChoicePwanPoint();									//随机选择生成点
+			ChoosePawnPoint();									//随机选择生成点
 			
 			if(MenuControl.isAdventure)
 			{		
@@ -402,7 +402,7 @@ public class enemyPawner0 : MonoBehaviour
 			playerCol.isToTarget = true;
 	}
 
-	public virtual void ChoicePwanPoint()
+	public virtual void ChoosePawnPoint()
 	{			
 		
 		int num;
