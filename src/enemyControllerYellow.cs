@@ -106,7 +106,7 @@ public class enemyControllerYellow : enemyController
 		playerCol = (PlayerCollision) objPlayer.GetComponent(typeof( PlayerCollision ));
 		mainCamera = (Camera) GameObject.FindWithTag( "MainCamera" ).GetComponent( typeof( Camera ) );
 		GuiCamera = (Camera) GameObject.FindWithTag( "GUICamera" ).GetComponent( typeof( Camera ) );
-		_transform = (Transform) transform.GetComponent(typeof( Transform ));
+		_transform = transform;
 		enemySPosition = mainCamera.WorldToScreenPoint( _transform.position );
 		// The squared distance from screen centre drives the icon scale; it is recomputed every
 		// other frame in Update.
@@ -116,7 +116,7 @@ public class enemyControllerYellow : enemyController
 		// top/bottom or the left/right edge.
 		Kcamera = (float) mainCamera.pixelHeight / mainCamera.pixelWidth;
 		headIconTr = (Transform) headIcon.GetComponent(typeof( Transform ));
-		headIconInstance = ((Spawner.Spawn(headIcon,headIconTr.position,headIconTr.rotation)) as GameObject);
+		headIconInstance = Spawner.Spawn(headIcon,headIconTr.position,headIconTr.rotation);
 		headRender = (MeshRenderer) headIconInstance.GetComponent(typeof( MeshRenderer ));
 		headIconInstanceTr = (Transform) headIconInstance.GetComponent(typeof( Transform ));
 		distanceToPlayer = Vector3.zero;
@@ -144,7 +144,7 @@ public class enemyControllerYellow : enemyController
 					isBombReady = true;
 				}
 				_transform.rotation = Quaternion.LookRotation( distanceToPlayer );
-				delta = (distanceToPlayer.normalized * (((int) 2) * enemySpeed)) * Time.deltaTime;
+				delta = (distanceToPlayer.normalized * (2 * enemySpeed)) * Time.deltaTime;
 				animationTarget.CrossFade("rush");
 			}
 			 else
@@ -184,34 +184,32 @@ public class enemyControllerYellow : enemyController
 		if ( enemyIsDie ) return;
 		// The probe is lifted 0.45 units above the pivot, and layers in ignoreLayers are excluded
 		// by inverting the mask.
-		Collider[] colliderArray = Physics.OverlapSphere( _transform.position + new Vector3( (((int) 0)), 0.45f, (((int) 0)) ), radius, ~ignoreLayers.value );
-		Collider[] collider = colliderArray as Collider[];
+		Collider[] colliders = Physics.OverlapSphere( _transform.position + new Vector3( 0, 0.45f, 0 ), radius, ~ignoreLayers.value );
 		Transform particleTransform;
-		if (collider != null) for (int collider_enumerator = 0; collider_enumerator < ((Collider[]) collider).Length; collider_enumerator++)
+		foreach (Collider hit in colliders)
 		{
-				Collider ua = (Collider) ((Collider[]) collider)[collider_enumerator];
-				if ( ((ua.gameObject.tag) == "bullet") )
+				if ( hit.gameObject.tag == "bullet" )
 				{
 					// Each bullet inside the sphere costs 10 life and is consumed, so a single hit
 					// kills an enemy with the default life of 1.
 					paodanHarm();
-					particleTransform = (Transform) ua.gameObject.GetComponent(typeof( Transform ));
+					particleTransform = (Transform) hit.gameObject.GetComponent(typeof( Transform ));
 					Instantiate(yellowHitParticle,particleTransform.position,particleTransform.rotation);
-					Spawner.Destroy(ua.gameObject);
+					Spawner.Destroy(hit.gameObject);
 				}
-				 else if ( ((ua.gameObject.tag) == "Player") )
+				 else if ( hit.gameObject.tag == "Player" )
 				{
 					// Touching the player or a tankBox takes 10 life, which leads to an explosion
 					// on the next frame.
 					playerHarm();
 				}
-				 else if ( ((ua.gameObject.tag) == "tankBox") )
+				 else if ( hit.gameObject.tag == "tankBox" )
 				{
 					playerHarm();
 				}
 		}
 		// Icon placement runs on even frames only, halving the per-enemy screen projection work.
-		if ( ((((headIconInstance) != null) ? 1 : 0) != 0) && ((Time.frameCount % 2) == 0) )
+		if ( headIconInstance != null && ((Time.frameCount % 2) == 0) )
 		{
 			enemySPosition = mainCamera.WorldToScreenPoint( _transform.position );
 			sqrScreenDistance = new Vector2( enemySPosition.x - mainCamera.pixelWidth / 2, enemySPosition.y - mainCamera.pixelHeight / 2 ).sqrMagnitude;
@@ -223,8 +221,8 @@ public class enemyControllerYellow : enemyController
 			{
 				headFactor = 12;
 			}
-			headIconInstanceTr.localScale = ((((int) 0 - headFactor) * new Vector3( 0.03f, 0.03f, 0.03f )) + new Vector3( 0.7f, 0.7f, 0.7f ));
-			iconOffset = (((int) 0 - headFactor) * 1.5f) + 30;
+			headIconInstanceTr.localScale = (-headFactor * new Vector3( 0.03f, 0.03f, 0.03f )) + new Vector3( 0.7f, 0.7f, 0.7f );
+			iconOffset = (-headFactor * 1.5f) + 30;
 			// Slope of the centre-to-enemy line in screen space; with an x offset of zero it would
 			// divide by zero, so that case is handled separately below.
 			Krelative = (enemySPosition.y - (mainCamera.pixelHeight / 2)) / (enemySPosition.x - mainCamera.pixelWidth / 2);
@@ -237,7 +235,7 @@ public class enemyControllerYellow : enemyController
 				}
 				if ( enemySPosition.y < (0 - headOffset) )
 				{
-					borderHeadY = (int) 0 + (float) iconOffset;
+					borderHeadY = iconOffset;
 				}
 				borderHeadX = mainCamera.pixelWidth / 2;
 			}
@@ -256,18 +254,18 @@ public class enemyControllerYellow : enemyController
 				{
 					headRender.enabled = true;
 					borderHeadX = (((mainCamera.pixelWidth * 0.5f) - (mainCamera.pixelHeight * 0.5f) / Krelative));
-					borderHeadY = ((int) 0 + (float) iconOffset);
+					borderHeadY = iconOffset;
 				}
 				 else if ( Krelative < Kcamera && Krelative > -Kcamera && enemySPosition.x > (mainCamera.pixelWidth + headOffset) )
 				{
 					headRender.enabled = true;
-					borderHeadX = (((float) mainCamera.pixelWidth - iconOffset));
+					borderHeadX = mainCamera.pixelWidth - iconOffset;
 					borderHeadY = (((mainCamera.pixelHeight * 0.5f) + ((mainCamera.pixelWidth * 0.5f) * Krelative)));
 				}
 				 else if ( Krelative < Kcamera && Krelative > -Kcamera && enemySPosition.x < (0 - headOffset) )
 				{
 					headRender.enabled = true;
-					borderHeadX = (((int) 0 + (float) iconOffset));
+					borderHeadX = iconOffset;
 					borderHeadY = (((mainCamera.pixelHeight * 0.5f) - ((mainCamera.pixelWidth * 0.5f) * Krelative)));
 				}
 				 else
@@ -291,17 +289,17 @@ public class enemyControllerYellow : enemyController
 	
 	public override void playerHarm()
 	{
-		enemyLife = (int) enemyLife - 10;
+		enemyLife = enemyLife - 10;
 	}
 	
 	public virtual void bulletHarm( int harmDeg )
 	{
-		enemyLife = (int) enemyLife - harmDeg;
+		enemyLife = enemyLife - harmDeg;
 	}
 	
 	public virtual void paodanHarm()
 	{
-		enemyLife = (int) enemyLife - 10;
+		enemyLife = enemyLife - 10;
 	}
 	
 	/// <summary>
@@ -310,30 +308,28 @@ public class enemyControllerYellow : enemyController
 	/// </summary>
 	public virtual void bombHit()
 	{
-		Transform bombParticle = (Transform) Instantiate(dieParticleYellow,_transform.position + new Vector3( (((int) 0)), ((int) 1), ((int) 1) ),Quaternion.identity);
-		Collider[] colliderArray = Physics.OverlapSphere( _transform.position, bombHitRidus, ~ignoreLayers.value );
-		Collider[] collider = colliderArray as Collider[];
-		PlayerCollision playerCol;
-		enemyController four;
-		if (collider != null) for (int collider_enumerator = 0; collider_enumerator < ((Collider[]) collider).Length; collider_enumerator++)
+		Instantiate(dieParticleYellow,_transform.position + new Vector3( 0, 1, 1 ),Quaternion.identity);
+		Collider[] colliders = Physics.OverlapSphere( _transform.position, bombHitRidus, ~ignoreLayers.value );
+		PlayerCollision player;
+		enemyController enemy;
+		foreach (Collider hit in colliders)
 		{
-				Collider ua = (Collider) ((Collider[]) collider)[collider_enumerator];
-				if ( ((ua.gameObject.tag) == "Player") )
+				if ( hit.gameObject.tag == "Player" )
 				{
-					playerCol = (PlayerCollision) ua.GetComponent(typeof (PlayerCollision));
-					if ( (playerCol != null) && !isHitPlayer )
+					player = (PlayerCollision) hit.GetComponent(typeof (PlayerCollision));
+					if ( (player != null) && !isHitPlayer )
 					{
 						isHitPlayer = true;
-						playerCol.harmFromEnemy();
+						player.harmFromEnemy();
 					}
 				}
-				 else if ( ((ua.gameObject.tag) == "enemys") )
+				 else if ( hit.gameObject.tag == "enemys" )
 				{
-					four = (enemyController) ua.GetComponent(typeof (enemyController));
-					if ( (four != null) && !isHitPlayer )
+					enemy = (enemyController) hit.GetComponent(typeof (enemyController));
+					if ( (enemy != null) && !isHitPlayer )
 					{
 						isHitPlayer = true;
-						four.playerHarm();
+						enemy.playerHarm();
 					}
 				}
 		}
