@@ -258,9 +258,8 @@ public class MenuControl : MonoBehaviour
     public void ShowTu1()
     {
         // Moves the panel onto the screen; BackTu moves it off again to y = 10.
-        float f1 = 1.65f;
         Vector3 _newPos = tu1.position;
-        _newPos.y = f1;
+        _newPos.y = 1.65f;
         tu1.position = _newPos;
         isInTur = true;
     }
@@ -268,9 +267,8 @@ public class MenuControl : MonoBehaviour
 
     public void ShowTu2()
     {
-        float f = 1.8f;
         Vector3 _newPos = tu2.position;
-        _newPos.y = f;
+        _newPos.y = 1.8f;
         tu2.position = _newPos;
         isInTur = true;
     }
@@ -281,14 +279,12 @@ public class MenuControl : MonoBehaviour
     {
         // Both panels go to y = 10 to hide them, and the time is recorded to set the 0.8-second
         // quit delay used in Update.
-        int i = 10;
         Vector3 _newPos = tu2.position;
-        _newPos.y = i;
+        _newPos.y = 10;
         tu2.position = _newPos;
 
-        i = 10;
         _newPos = tu1.position;
-        _newPos.y = i;
+        _newPos.y = 10;
         tu1.position = _newPos;
         isInTur = false;
         tempTimeEscape = Time.timeSinceLevelLoad;

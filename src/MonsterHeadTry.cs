@@ -22,7 +22,7 @@ public class MonsterHeadTry : MonoBehaviour
         // Screen point (0, 0) is the bottom-left corner; it is placed 10 units past the near clip
         // plane.
         headPosition = GUICamera.ScreenToWorldPoint(new Vector3(0, 0, GUICamera.nearClipPlane + 10));
-        _transform = (Transform)gameObject.GetComponent(typeof(Transform));
+        _transform = transform;
         _transform.position = headPosition;
     }
 

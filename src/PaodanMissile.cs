@@ -27,7 +27,7 @@ public class PaodanMissile : MonoBehaviour {
         Spawner.Destroy(gameObject);
         ContactPoint contact = collision.contacts[0];
         Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
-        Transform clone = (Transform)Instantiate(explosion, contact.point, rot);
+        Instantiate(explosion, contact.point, rot);
         
     }
 
@@ -53,7 +53,7 @@ public class PaodanMissile : MonoBehaviour {
         if (Time.timeSinceLevelLoad >= spawnTime + lifeTime)
         {
             Spawner.Destroy(gameObject);
-            Transform clone = (Transform)Instantiate(explosion, tr.position, tr.rotation);
+            Instantiate(explosion, tr.position, tr.rotation);
         }
     }
 }
