@@ -152,7 +152,6 @@ public class MapSelect : MonoBehaviour
     bool isBackFrozen;
     
     void Start() {
-        var isAd= true;
         MenuControl.isInitial = true;
         this.Recode = new SecurityCode();
         this.backTr = backGP.gameObject.GetComponent<Transform>();
@@ -160,7 +159,7 @@ public class MapSelect : MonoBehaviour
         this.MoveMapLable();
         this.backGP.SetValueChangedDelegate(MapChoice);
         this.autoAim.SetValueChangedDelegate(AutoFreeSwitch);
-        if(MenuControl.isAdventure == isAd) {
+        if(MenuControl.isAdventure) {
             if(mapID == 0) {
                 this.ranksTrNew.position = new Vector3(this.ranksTrNew.position.x, 0, this.ranksTrNew.position.z);
                 this.ranksTr3.position = new Vector3(this.ranksTr3.position.x, 30, this.ranksTr3.position.z);
@@ -198,16 +197,14 @@ public class MapSelect : MonoBehaviour
         }
         this.SetBackGP();
         this.FreshState();
-        for(var i= 0;
-        i < 17;
-        i++) {
+        for(var i= 0; i < 17; i++) {
             UIListItem listItem = this.list.sceneItems[i].GetComponent<UIListItem>();
             listItem.data = i;
         }
         this.list.SetSelectedItem(0);
         this.freshData();
         this.shopShow.FreshShopItem();
-        if(MenuControl.isShop == isAd) {
+        if(MenuControl.isShop) {
             this.shopTr.position = new Vector3(0, this.shopTr.position.y, this.shopTr.position.z);
             adControl.hideAd();
             if(MenuControl.ShowRateGameNum == 5) {
@@ -313,7 +310,6 @@ public class MapSelect : MonoBehaviour
     }
     
     public virtual void FreshState() {
-        var isTrue= true;
         this.maxRankAva = 9;
         if(mapID == 0) {
             this.rankState = MenuControl.rankLevelNew;
@@ -436,7 +432,7 @@ public class MapSelect : MonoBehaviour
                 }
             }
         }
-        if(isAutoAim == isTrue) {
+        if(isAutoAim) {
             this.autoAim.SetToggleState("on");
         } else {
             this.autoAim.SetToggleState("off");
@@ -444,9 +440,8 @@ public class MapSelect : MonoBehaviour
     }
     
     public virtual void TapMapNew() {
-        var isAd= true;
         mapID = 0;
-        if(MenuControl.isAdventure == isAd) {
+        if(MenuControl.isAdventure) {
             this.ranksTrNew.position = new Vector3(this.ranksTrNew.position.x, 0, this.ranksTrNew.position.z);
             this.ranksTr3.position = new Vector3(this.ranksTr3.position.x, 30, this.ranksTr3.position.z);
             this.ranksTr2.position = new Vector3(this.ranksTr2.position.x, 30, this.ranksTr2.position.z);
@@ -461,9 +456,8 @@ public class MapSelect : MonoBehaviour
     }
     
     public virtual void TapMap1() {
-        var isAd= true;
         mapID = 1;
-        if(MenuControl.isAdventure == isAd) {
+        if(MenuControl.isAdventure) {
             this.ranksTr1.position = new Vector3(this.ranksTr1.position.x, 0, this.ranksTr1.position.z);
             this.ranksTr3.position = new Vector3(this.ranksTr3.position.x, 30, this.ranksTr3.position.z);
             this.ranksTr2.position = new Vector3(this.ranksTr2.position.x, 30, this.ranksTr2.position.z);
@@ -478,9 +472,8 @@ public class MapSelect : MonoBehaviour
     }
     
     public virtual void TapMap2() {
-        var isAd= true;
         mapID = 2;
-        if(MenuControl.isAdventure == isAd) {
+        if(MenuControl.isAdventure) {
             this.ranksTr2.position = new Vector3(this.ranksTr2.position.x, 0, this.ranksTr2.position.z);
             this.ranksTr3.position = new Vector3(this.ranksTr3.position.x, 30, this.ranksTr3.position.z);
             this.ranksTr1.position = new Vector3(this.ranksTr1.position.x, 30, this.ranksTr1.position.z);
@@ -495,9 +488,8 @@ public class MapSelect : MonoBehaviour
     }
     
     public virtual void TapMap3() {
-        var isAd= true;
         mapID = 3;
-        if(MenuControl.isAdventure == isAd) {
+        if(MenuControl.isAdventure) {
             this.ranksTr3.position = new Vector3(this.ranksTr3.position.x, 0, this.ranksTr3.position.z);
             this.ranksTr1.position = new Vector3(this.ranksTr1.position.x, 30, this.ranksTr1.position.z);
             this.ranksTr2.position = new Vector3(this.ranksTr2.position.x, 30, this.ranksTr2.position.z);
@@ -1068,10 +1060,7 @@ public class MapSelect : MonoBehaviour
     public virtual void freshData() {
         var i = 0;
         this.totalGoldTx.Text = this.switchGold(MenuControl.playerTotalGold);
-        i = 0;
-        for(;
-        i < 5;
-        i += 1) {
+        for(; i < 5; i += 1) {
             this.heartIcon[i].SetActiveRecursively(false);
         }
         i = 0;
