@@ -247,26 +247,26 @@ public class enemyControllerYellow : enemyController
 				if ( ( Krelative >= Kcamera || Krelative <= -Kcamera ) && enemySPosition.y > (mainCamera.pixelHeight + headOffset) )
 				{
 					headRender.enabled = true;
-					borderHeadX = (((mainCamera.pixelWidth * 0.5f) + (mainCamera.pixelHeight * 0.5f) / Krelative));
-					borderHeadY = ((mainCamera.pixelHeight - iconOffset));
+					borderHeadX = (mainCamera.pixelWidth * 0.5f) + (mainCamera.pixelHeight * 0.5f) / Krelative;
+					borderHeadY = mainCamera.pixelHeight - iconOffset;
 				}
 				 else if ( ( Krelative >= Kcamera || Krelative <= -Kcamera ) && enemySPosition.y < (0 - headOffset) )
 				{
 					headRender.enabled = true;
-					borderHeadX = (((mainCamera.pixelWidth * 0.5f) - (mainCamera.pixelHeight * 0.5f) / Krelative));
+					borderHeadX = (mainCamera.pixelWidth * 0.5f) - (mainCamera.pixelHeight * 0.5f) / Krelative;
 					borderHeadY = iconOffset;
 				}
 				 else if ( Krelative < Kcamera && Krelative > -Kcamera && enemySPosition.x > (mainCamera.pixelWidth + headOffset) )
 				{
 					headRender.enabled = true;
 					borderHeadX = mainCamera.pixelWidth - iconOffset;
-					borderHeadY = (((mainCamera.pixelHeight * 0.5f) + ((mainCamera.pixelWidth * 0.5f) * Krelative)));
+					borderHeadY = (mainCamera.pixelHeight * 0.5f) + ((mainCamera.pixelWidth * 0.5f) * Krelative);
 				}
 				 else if ( Krelative < Kcamera && Krelative > -Kcamera && enemySPosition.x < (0 - headOffset) )
 				{
 					headRender.enabled = true;
 					borderHeadX = iconOffset;
-					borderHeadY = (((mainCamera.pixelHeight * 0.5f) - ((mainCamera.pixelWidth * 0.5f) * Krelative)));
+					borderHeadY = (mainCamera.pixelHeight * 0.5f) - ((mainCamera.pixelWidth * 0.5f) * Krelative);
 				}
 				 else
 				{
